@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScreenMaker : MonoBehaviour {
+
+	void Awake () {
+		GameController.CaptureScreenshot (GetComponent<Camera>());
+
+	}
+}
