@@ -79,8 +79,8 @@ public class Mover : MonoBehaviour {
 				NextState ();
 			}
 
-			model.position = Vector3.Lerp (keyPoints[prePos].position, keyPoints[nextPos].position, time);
-			model.rotation = Quaternion.Lerp (keyPoints[prePos].rotation, keyPoints[nextPos].rotation, time);
+			model.position = Vector3.Lerp (keyPoints[prePos].position, keyPoints[Mathf.Min (nextPos, keyPoints.Length - 1)].position, time);
+			model.rotation = Quaternion.Lerp (keyPoints[prePos].rotation, keyPoints[Mathf.Min (nextPos, keyPoints.Length - 1)].rotation, time);
 		}
 
 		shiftDelta = model.position - prePosition;

@@ -11,7 +11,7 @@ public class gBanner : MonoBehaviour {
     public string gameAccountName;
 
     public Image uiBannerImg;
-    string bannerServerURL = "http://203.0.113.10/banners/";
+    public string bannerServerURL = "http://203.0.113.10/banners/";
     public string bannerAppURL = string.Empty;
 
     // Use this for initialization

@@ -1,0 +1,9 @@
+// Stand-in for the Unity Ads service: an ad is always ready, and showing one prints a line.
+using System;
+
+namespace UnityEngine.Advertisements {
+	public static class Advertisement {
+		public static bool IsReady() => true;
+		public static void Show() => Console.WriteLine("Advertisement shown");
+	}
+}
