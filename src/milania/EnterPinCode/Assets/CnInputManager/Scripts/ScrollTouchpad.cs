@@ -44,11 +44,11 @@ namespace CnControls
 		public Camera CurrentEventCamera { get; set;  }
 
 
-		private VirtualAxis _horizintalAxis;
+		private VirtualAxis _horizontalAxis;
 
 		private VirtualAxis _verticalAxis;
 
-		private VirtualAxis _pichAxis;
+		private VirtualAxis _pinchAxis;
 
 		private VirtualButton _pressButton;
 
@@ -69,22 +69,22 @@ namespace CnControls
 
 		void OnEnable()
 		{
-			_horizintalAxis = _horizintalAxis ?? new VirtualAxis (HorizontalAxisName);
+			_horizontalAxis = _horizontalAxis ?? new VirtualAxis (HorizontalAxisName);
 			_verticalAxis = _verticalAxis ?? new VirtualAxis (VerticalAxisName);
-			_pichAxis = _pichAxis ?? new VirtualAxis (PinchAxisName);
+			_pinchAxis = _pinchAxis ?? new VirtualAxis (PinchAxisName);
 			_pressButton = _pressButton ?? new VirtualButton (PressButtonName);
 
-			CnInputManager.RegisterVirtualAxis (_horizintalAxis);
+			CnInputManager.RegisterVirtualAxis (_horizontalAxis);
 			CnInputManager.RegisterVirtualAxis (_verticalAxis);
-			CnInputManager.RegisterVirtualAxis (_pichAxis);
+			CnInputManager.RegisterVirtualAxis (_pinchAxis);
 			CnInputManager.RegisterVirtualButton (_pressButton);
 		}
 
 		void OnDisable()
 		{
-			CnInputManager.UnregisterVirtualAxis (_horizintalAxis);
+			CnInputManager.UnregisterVirtualAxis (_horizontalAxis);
 			CnInputManager.UnregisterVirtualAxis (_verticalAxis);
-			CnInputManager.UnregisterVirtualAxis (_pichAxis);
+			CnInputManager.UnregisterVirtualAxis (_pinchAxis);
 			CnInputManager.UnregisterVirtualButton (_pressButton);
 
 		}
@@ -92,7 +92,7 @@ namespace CnControls
 		public virtual void OnDrag(PointerEventData eventData)
 		{
 			if ((ControlMoveAxis & ControlMovementDirection.Horizontal) != 0) {
-				_horizintalAxis.Value = eventData.delta.x;
+				_horizontalAxis.Value = eventData.delta.x;
 			}
 			if ((ControlMoveAxis & ControlMovementDirection.Vertical) != 0) {
 				_verticalAxis.Value = eventData.delta.y;
@@ -105,7 +105,7 @@ namespace CnControls
 			_isCurrentlyTweaking = false;
 
 			if (!PreserveInertia) {
-				_horizintalAxis.Value = 0;
+				_horizontalAxis.Value = 0;
 				_verticalAxis.Value = 0;
 			}
 		}
@@ -123,7 +123,7 @@ namespace CnControls
 
 		public void OnScroll(PointerEventData eventData)
 		{
-			_pichAxis.Value = eventData.scrollDelta.x;
+			_pinchAxis.Value = eventData.scrollDelta.x;
 		}
 
 		void Update()
@@ -136,16 +136,16 @@ namespace CnControls
 			}
 
 			if (_isCurrentlyTweaking && _lastDragFrameNumber < (Time.renderedFrameCount - 2)) {
-				_horizintalAxis.Value = 0;
+				_horizontalAxis.Value = 0;
 				_verticalAxis.Value = 0;
-				_pichAxis.Value = 0;
+				_pinchAxis.Value = 0;
 			}
 
 			if (PreserveInertia && !_isCurrentlyTweaking)
 			{
-				_horizintalAxis.Value = Mathf.Lerp(_horizintalAxis.Value, 0, Friction * Time.deltaTime);
+				_horizontalAxis.Value = Mathf.Lerp(_horizontalAxis.Value, 0, Friction * Time.deltaTime);
 				_verticalAxis.Value = Mathf.Lerp(_verticalAxis.Value, 0, Friction * Time.deltaTime);
-				_pichAxis.Value = Mathf.Lerp(_pichAxis.Value, 0, Friction * Time.deltaTime);
+				_pinchAxis.Value = Mathf.Lerp(_pinchAxis.Value, 0, Friction * Time.deltaTime);
 			}
 		}
 	}
