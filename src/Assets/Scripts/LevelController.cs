@@ -16,8 +16,8 @@ public class LevelController : MonoBehaviour {
 	void LoadLevel (Level l) {
 		l.Init();
 
-		GameObject player = Instantiate (playerTemplate, l.spawnPoint.position, l.spawnPoint.rotation) as GameObject;
-		GameObject finish = Instantiate (finishTemplate, l.finishPoint.position, l.finishPoint.rotation) as GameObject;
+		GameObject player = Instantiate (playerTemplate, l.spawnPoint.position, l.spawnPoint.rotation);
+		GameObject finish = Instantiate (finishTemplate, l.finishPoint.position, l.finishPoint.rotation);
 
 		player.SetActive (true);
 		finish.SetActive (true);
