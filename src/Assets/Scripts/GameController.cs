@@ -145,7 +145,7 @@ public class GameController : MonoBehaviour {
 			PlayerPrefs.SetInt ("LastScreenshot", 0);	
 		}
 
-		int rez = PlayerPrefs.GetInt ("LastScreenshot");
+		int screenshotNumber = PlayerPrefs.GetInt ("LastScreenshot");
 
 		RenderTexture renderTexture = new RenderTexture(2048, 1536, 24);
 		c.targetTexture = renderTexture;
@@ -160,9 +160,9 @@ public class GameController : MonoBehaviour {
 		c.targetTexture = null;
 
 		byte[] bytes = image.EncodeToPNG();
-		File.WriteAllBytes("d:\\Source\\Dropbox\\Public\\screen" + rez.ToString() + ".png", bytes);
+		File.WriteAllBytes("d:\\Source\\Dropbox\\Public\\screen" + screenshotNumber.ToString() + ".png", bytes);
 
-		PlayerPrefs.SetInt ("LastScreenshot", rez+1);
+		PlayerPrefs.SetInt ("LastScreenshot", screenshotNumber+1);
 	}
 
 }
