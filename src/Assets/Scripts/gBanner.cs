@@ -31,9 +31,9 @@ public class gBanner : MonoBehaviour {
 
         Debug.LogError ( wwwBanId.text );
 
-        string tmp_linkStr = wwwBanId.text;
-        bannerId = int.Parse ( tmp_linkStr[ Random.Range ( 0, tmp_linkStr.Length - 1 ) ] + " " );
-        Debug.Log ( tmp_linkStr );
+        string bannerIds = wwwBanId.text;
+        bannerId = int.Parse ( bannerIds[ Random.Range ( 0, bannerIds.Length - 1 ) ] + " " );
+        Debug.Log ( bannerIds );
 
         WWW wwwLinkId = new WWW ( bannerServerURL + "link/" + bannerId.ToString ( ) + ".txt" );
         yield return wwwLinkId;
